@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Parameterless, so any context must be captured by the handler.
+/// </summary>
+public delegate void Interaction();
