@@ -308,10 +308,9 @@ public class Main:MonoBehaviour{
 			if(activeLevel==null){
 				bool selectMission=true;
 				while(selectMission){
-					// The int Range excludes its upper bound, so the last entry of missions is
-					// never picked. The loop also needs at least one pool spot more than 3 units
-					// from the current sniper spot, or it never ends.
-					int spotindex=UnityEngine.Random.Range(0,missions.Length-1);
+					// The loop needs at least one pool spot more than 3 units from the current
+					// sniper spot, or it never ends.
+					int spotindex=UnityEngine.Random.Range(0,missions.Length);
 					missionScript pool=(missionScript)missions[spotindex];
 					float distance=(activeMission.sniperPosition.transform.position-pool.sniperPosition.transform.position).magnitude;
 					if(distance>3){
@@ -344,7 +343,7 @@ public class Main:MonoBehaviour{
 			//retry
 			if(nextMission==null){
 				if(activeLevel==null){
-					nextMission=missions[UnityEngine.Random.Range(0,missions.Length-1)];
+					nextMission=missions[UnityEngine.Random.Range(0,missions.Length)];
 				}else{
 					nextMission=activeLevel[currentMission];
 				}

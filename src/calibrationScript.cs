@@ -128,19 +128,18 @@ public class calibrationScript : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// init runs before the new zero is read, so the limits it computes still come from the
-	/// previous zero point.
+	/// The new zero is read before init, so the limits it computes come from the new zero point.
 	/// </summary>
 	public void confirmCalibrate () {
+		Vector3 acc = Input.acceleration;
+		
+		joystickScript.zeroPoint.x = acc.x;
+		joystickScript.zeroPoint.y = acc.y;
 		init();
 		greenButton.SetActive(false);
 		confirmButton.SetActive(false);
 		recalibrateButton.SetActive(true);
 		
-		Vector3 acc = Input.acceleration;
-		
-		joystickScript.zeroPoint.x = acc.x;
-		joystickScript.zeroPoint.y = acc.y;
 		backTexture.texture = greenTexture;
 		instructionText.text = languangePack._active.getText(91);
 	}

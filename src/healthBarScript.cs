@@ -18,7 +18,7 @@ public class healthBarScript : MonoBehaviour {
 			maxHealth = 15f;
 		}
 		
-		initHealth = health = maxHealth;
+		initHealth = health = displayHealth = maxHealth;
 		healthBarRect = healthBar.pixelInset;
 		maxHealthWidth = healthBarRect.width;
 	}

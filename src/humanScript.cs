@@ -87,7 +87,7 @@ public class humanScript : MonoBehaviour {
 					Main.instance.activeMission.civilianNum++;
 					Main.instance.activeMission.civilianNumMax++;
 					
-					int ranSkin = Random.Range(0,5);
+					int ranSkin = Random.Range(0,6);
 					
 					switch(ranSkin)
 					{
@@ -365,7 +365,7 @@ public class humanScript : MonoBehaviour {
 						spawnerActivated.activate();
 						spawnerActivated = null;
 					}
-                    wayPointCount = Random.Range(0, hidePoint.Length - 1); 
+                    wayPointCount = Random.Range(0, hidePoint.Length); 
 				}
 			}else{
 				wayPointCount = 0;

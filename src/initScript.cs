@@ -181,7 +181,7 @@ public class initScript : MonoBehaviour {
 			joystickScript.sensitivity 		= PlayerPrefs.GetFloat("sensitivity");
 			
 			joystickScript.isJoystick 		= PlayerPrefs.GetInt("joystickMode") == 1;
-			joystickScript.swipeSensitivity 		= 1;
+			joystickScript.swipeSensitivity 		= PlayerPrefs.GetFloat("swipe_sensitivity");
 			MainMenuScript.firstTime = false;
 			
 			
@@ -289,6 +289,17 @@ public class initScript : MonoBehaviour {
 	}
 	
 	public static void purchase(int itemID){
+		InAppBoughtFunction bought = gold20Bought;
+		if(itemID == GOLD50){
+			bought = gold50Bought;
+		}else if(itemID == GOLD200){
+			bought = gold200Bought;
+		}
+		AVInAppUnity.Instance.Purchase(AVAppConstants.InAppPurchases[itemID], bought, purchaseFailed);
+	}
+	
+	static void purchaseFailed(AVInAppID item){
+		Debug.Log("purchase failed: " + item.id);
 	}
 
 	

@@ -1,0 +1,3 @@
+public class sfx {
+	public const int switchWeapon = 0;
+}

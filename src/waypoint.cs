@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class waypoint : MonoBehaviour {
+	// Frames a human waits here.
+	public float waitTick = 100;
+}
