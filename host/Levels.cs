@@ -83,14 +83,14 @@ public static partial class Scenes {
 		human(b.gameObject, 0, 0, 100, null, wp(b, -4, 108, 2, 110));
 		human(b.gameObject, 0, 6, 104, wp(b, 6, 104, 10, 100), wp(b, 8, 112));
 		human(b.gameObject, 2, -22, 96, wp(b, -22, 96, -25, 92));
-		// A hit on the first enemy brings a reinforcement.
+		// Alerting or hitting the hostage calls in a reinforcement (an enemy's last kill would call it into the next mission).
 		missionScript c = mission("mission_spawner", 100, 100);
 		spawner s = Go("spawner", c.gameObject).AddComponent<spawner>();
 		s.reinforcements = new[]{human(s.gameObject, 0, 108, 112, null, wp(c, 110, 116)).gameObject};
 		s.reinforcements[0].SetActive(false);
-		human(c.gameObject, 0, 100, 100, null, wp(c, 96, 110)).spawnerActivated = s;
+		human(c.gameObject, 0, 100, 100, null, wp(c, 96, 110));
 		human(c.gameObject, 0, 94, 104, wp(c, 94, 104, 90, 100), wp(c, 92, 112));
-		human(c.gameObject, 1, 125, 92);
+		human(c.gameObject, 1, 125, 92).spawnerActivated = s;
 
 		missionScript[] pool = main.missions = new[]{a, b, c};
 		main.levelTutorial = new[]{t};

@@ -348,6 +348,7 @@ public class MainMenuScript : MonoBehaviour
 		case "wep_back_but":
 			hideAll();
 			prevScreen = titleScreen;
+			backTo = titleScreen;
 			titleScreen.SetActive(true);
 			break;
 		case "sensitivity_button":

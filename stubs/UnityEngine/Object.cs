@@ -6,9 +6,6 @@ using System.Reflection;
 #pragma warning disable CS0660, CS0661
 
 namespace UnityEngine {
-	[AttributeUsage(AttributeTargets.Field)]
-	public class SerializeField : Attribute {}
-
 	public class Object {
 		[NonSerialized] internal bool dead;
 		string n;
@@ -53,12 +50,12 @@ namespace UnityEngine {
 			return d;
 		}
 
-		// Engine types copy all their state; scripts copy what Unity serializes (public or [SerializeField]).
+		// Engine types copy all their state; scripts copy what Unity serializes (public fields).
 		static void CopyFields(Component s, Component d, Dictionary<object, object> map) {
 			for (var t = s.GetType(); t != typeof(Component); t = t.BaseType) {
 				bool eng = t.Assembly == typeof(Object).Assembly;
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (!f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly && (eng || (f.IsPublic || f.IsDefined(typeof(SerializeField))) && Ser(f.FieldType)))
+					if (!f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly && (eng || f.IsPublic && Ser(f.FieldType)))
 						f.SetValue(d, Remap(f.GetValue(s), map));
 			}
 			d.Cloned();
@@ -118,7 +115,6 @@ namespace UnityEngine {
 				if (c is T x) return x;
 			return null;
 		}
-		// inactive ones included
 		public T[] GetComponentsInChildren<T>() where T : Component {
 			var l = new List<T>();
 			Gather(l);
@@ -155,7 +151,6 @@ namespace UnityEngine {
 		public T GetComponent<T>() where T : Component => go.GetComponent<T>();
 		public T[] GetComponentsInChildren<T>() where T : Component => go.GetComponentsInChildren<T>();
 		public T GetComponentInChildren<T>() where T : Component => go.GetComponentInChildren<T>();
-		public void SendMessage(string methodName, object value = null) => go.SendMessage(methodName, value);
 		public GUITexture guiTexture => go.guiTexture;
 		public GUIText guiText => go.guiText;
 		public Rigidbody rigidbody => go.rigidbody;
@@ -212,15 +207,5 @@ namespace UnityEngine {
 			if ((target - position).sqrMagnitude > 0) rotation = Quaternion.LookRotation(target - position);
 		}
 		public void Rotate(Vector3 eulers) => lr = lr * Quaternion.Euler(eulers);
-		public int childCount => kids.Count;
-		public Transform GetChild(int i) => kids[i];
-		public Transform Find(string path) {
-			var t = this;
-			foreach (var n in path.Split('/')) {
-				t = t.kids.Find(k => k.name == n);
-				if (t is null) break;
-			}
-			return t;
-		}
 	}
 }
