@@ -74,6 +74,7 @@ public static partial class Scenes {
 		enemyBullet = Go("enemy_bullet", prefabs).AddComponent<bulletEnemyScript>();
 		missionScript t = mission("mission_tutorial", 0, 0);
 		human(t.gameObject, 0, 0, 0).tutorial = true;
+		human(t.gameObject, 2, 20, 10, wp(t, 20, 10, 24, 14));
 		// Stands and shoots at once; a hostage well apart.
 		missionScript a = mission("mission_shoot", 100, 0);
 		human(a.gameObject, 0, 100, 0).forceAlert = true;

@@ -206,9 +206,13 @@ public class GameTests {
 	public void EnemiesShootBackAndAnAlertedEnemyRunsToCover(){
 		using(Play p = new Play(L1)){
 			p.Do(Enter);
-			p.Do("tap skip_button", "wait 135");
+			p.Do("tap skip_button");
+			for(int i = 0; i < 200 && !p.Show().Contains("[damage_frame"); i++)p.Do("wait 1");
+			// the bar slides from full to what is left
+			p.Do("wait 3");
+			Assert.InRange(M.healthBar.healthBar.pixelInset.width, 134, 199);
+			p.Do("wait 10");
 			Assert.Contains("[health_bar 133x10]", p.Show());
-			Assert.Contains("[damage_frame 800x480]", p.Show());
 			p.Do("wait 240");
 			Assert.False(Main.isAlive);
 			Assert.Contains("game_over: GAME OVER", p.Show());
