@@ -2,16 +2,9 @@ using UnityEngine;
 using Xunit;
 
 public class MenuTests {
-	// A returning player (tilt control) at the menu.
-	static Play Menu(string prefs = ""){
-		Play p = new Play("joystickDefault=1\ninvertY=1\nsensitivity=1\n" + prefs);
-		p.Do("tap next");
-		return p;
-	}
-
 	[Fact]
 	public void LevelPickStartsTheGameAtThatLevel(){
-		using(Play p = Menu("maxLevel=5")){
+		using(Play p = Play.AtMenu("maxLevel=5")){
 			Assert.Contains("level: LEVEL 4", p.Do("tap play_normal", "show"));
 			Assert.Contains("level: LEVEL 2", p.Do("tap wep_level_prev", "tap wep_level_prev", "show"));
 			Assert.Contains("level: LEVEL 3", p.Do("tap wep_level_next", "show"));
@@ -22,7 +15,7 @@ public class MenuTests {
 
 	[Fact]
 	public void LevelPickWrapsAroundWithItsLabels(){
-		using(Play p = Menu("maxLevel=22")){
+		using(Play p = Play.AtMenu("maxLevel=22")){
 			Assert.Contains("level: RANDOM MISSIONS", p.Do("tap play_normal", "show"));
 			Assert.Contains("level: LEVEL 20", p.Do("tap wep_level_prev", "show"));
 			Assert.Contains("level: TUTORIAL", p.Do("tap wep_level_next", "tap wep_level_next", "show"));
@@ -32,7 +25,7 @@ public class MenuTests {
 
 	[Fact]
 	public void ScreensOpenAndGoBack(){
-		using(Play p = Menu()){
+		using(Play p = Play.AtMenu()){
 			const string wep = "choose_weapons: CHOOSE WEAPONS", gems = "buy_gems: BUY GEMS", title = "play_normal: PLAY";
 			Assert.Contains(wep, p.Do("tap play_normal", "show"));
 			Assert.Contains(gems, p.Do("tap gem_back_but", "show"));
@@ -51,7 +44,7 @@ public class MenuTests {
 
 	[Fact]
 	public void ExitPromptCancelsToTheLastScreenAndQuits(){
-		using(Play p = Menu()){
+		using(Play p = Play.AtMenu()){
 			string s = p.Do("tap play_normal", "key Escape", "show");
 			Assert.Contains("quit_prompt: QUIT THE GAME?", s);
 			Assert.DoesNotContain("choose_weapons", s);
@@ -67,7 +60,7 @@ public class MenuTests {
 
 	[Fact]
 	public void ControlChoiceAndSwipeSensitivitySurviveARestart(){
-		using(Play p = Menu()){
+		using(Play p = Play.AtMenu()){
 			string s = p.Do("tap settings", "show");
 			Assert.Contains("control: TILT", s);
 			Assert.Contains("[calibrate_button", s);
@@ -91,7 +84,7 @@ public class MenuTests {
 
 	[Fact]
 	public void CalibrationCountsToTheNewZeroAndSavesIt(){
-		using(Play p = Menu()){
+		using(Play p = Play.AtMenu()){
 			p.Do("tap settings", "tap calibrate_button", "tilt 0.5 0.79 0", "tap calibrate_main", "wait 10");
 			Assert.Contains("instruction: TOO STEEP! RAISE THE TOP EDGE", p.Do("tilt 0.5 0.81 0", "wait 1", "show"));
 			Assert.Contains("instruction: CALIBRATING... 2%", p.Do("tilt 0.5 0.79 0", "wait 1", "show"));
@@ -106,7 +99,7 @@ public class MenuTests {
 
 	[Fact]
 	public void SettingsToggleLabelsCycleBack(){
-		using(Play p = Menu()){
+		using(Play p = Play.AtMenu()){
 			p.Do("tap settings", "tap calibrate_button");
 			foreach(string l in new[]{"ON", "OFF"})Assert.Contains("invert_button: INVERT: " + l, p.Do("tap invert_button", "show"));
 			foreach(string l in new[]{"HIGH", "LOW", "NORMAL"})Assert.Contains("sensitivity_button: " + l, p.Do("tap sensitivity_button", "show"));
@@ -121,7 +114,7 @@ public class MenuTests {
 
 	[Fact]
 	public void MusicAndSoundSwitchOnAndOff(){
-		using(Play p = Menu()){
+		using(Play p = Play.AtMenu()){
 			string s = p.Do("tap settings", "tap music_button", "tap sound_button", "show");
 			Assert.Contains("music_button: OFF", s);
 			Assert.Contains("sound_button: OFF", s);
@@ -137,7 +130,7 @@ public class MenuTests {
 
 	[Fact]
 	public void ModesUnlockOnceForGems(){
-		using(Play p = Menu("gem=230")){
+		using(Play p = Play.AtMenu("gem=230")){
 			string s = p.Do("tap play_simple", "show");
 			Assert.Contains("choose_weapons: CHOOSE WEAPONS", s);
 			Assert.Contains("gems: 200", s);
@@ -154,7 +147,7 @@ public class MenuTests {
 
 	[Fact]
 	public void WeaponsForGemsJoinTheNextGame(){
-		using(Play p = Menu("gem=100\nmaxLevel=5")){
+		using(Play p = Play.AtMenu("gem=100\nmaxLevel=5")){
 			Assert.Contains("wep_normal_assault: OWNED", p.Do("tap play_normal", "tap wep_normal_assault", "show"));
 			Assert.Contains("gems: 80", p.Do("tap wep_normal_assault", "show"));
 			string s = p.Do("tap wep_super_sniper", "show");
@@ -169,7 +162,7 @@ public class MenuTests {
 
 	[Fact]
 	public void TooFewGemsOpenTheGemScreen(){
-		using(Play p = Menu("gem=19")){
+		using(Play p = Play.AtMenu("gem=19")){
 			foreach(string b in new[]{"play_simple", "play_deluxe", "wep_normal_assault", "wep_super_assault", "wep_super_sniper"}){
 				if(b == "wep_normal_assault")p.Do("tap play_normal");
 				Assert.Contains("buy_gems: BUY GEMS", p.Do("tap " + b, "show"));
@@ -182,7 +175,7 @@ public class MenuTests {
 
 	[Fact]
 	public void GemShopGoesToBillingAndAddsPaidGems(){
-		using(Play p = Menu("joystickMode=1\ngem=10\nmaxLevel=5")){
+		using(Play p = Play.AtMenu("joystickMode=1\ngem=10\nmaxLevel=5")){
 			Assert.Contains("gems: 10", p.Do("tap buy_gem", "tap 20 gems", "show"));
 			Assert.Contains("Billing: purchase gems_20 not paid", p.Printed);
 			AVInAppUnity.Instance.answerPaid(true);
@@ -198,7 +191,7 @@ public class MenuTests {
 
 	[Fact]
 	public void FreeGemsShowAVideoAndAddTen(){
-		using(Play p = Menu("gem=10")){
+		using(Play p = Play.AtMenu("gem=10")){
 			Assert.Contains("gems: 20", p.Do("tap buy_gem", "tap free gems", "show"));
 			Assert.Contains("AdColony: video shown", p.Printed);
 		}
@@ -206,7 +199,7 @@ public class MenuTests {
 
 	[Fact]
 	public void ServicesReachTheirStandIns(){
-		using(Play p = Menu()){
+		using(Play p = Play.AtMenu()){
 			p.Do("tap game badge", "tap achievement", "tap send text", "tap exit game", "tap advert");
 			foreach(string l in new[]{"Billing: restore purchases", "Play Games: sign-in refused", "Play Games: achievements need sign-in",
 					"Share: Come and play this sniper game with me!\nhttps://play.google.com/store/apps/details?id=", "House ads: advert opened"})

@@ -19,6 +19,13 @@ public class Play : IDisposable {
 		Restart();
 	}
 
+	// A returning player (tilt control) past the language screen, at the menu.
+	public static Play AtMenu(string savedPrefs = ""){
+		Play p = new Play("joystickDefault=1\ninvertY=1\nsensitivity=1\n" + savedPrefs);
+		p.Do("tap next");
+		return p;
+	}
+
 	// A new start of the program on the same PlayerPrefs file.
 	public void Restart(){
 		Program.Boot();

@@ -8,15 +8,9 @@ public class ProgressTests {
 	// Level 2 (from maxLevel 4): both missions, then next level.
 	static readonly string[] level2 = {"tap play_normal", "tap wep_level_prev", "tap wep_play_but", "wait 300", "key U", "wait 450", "tap skip level", "wait 250", "tap next level"};
 
-	static Play Menu(string prefs){
-		Play p = new Play("joystickDefault=1\n" + prefs);
-		p.Do("tap next");
-		return p;
-	}
-
 	[Fact]
 	public void MissionsEndTheLevelWithTheCompleteScreenAndSaveIt(){
-		using(Play p = Menu("maxLevel=5")){
+		using(Play p = Play.AtMenu("maxLevel=5")){
 			p.Do(play);
 			p.Do("key U", "wait 1");
 			Assert.True(Time.timeScale < 1);
@@ -35,12 +29,12 @@ public class ProgressTests {
 
 	[Fact]
 	public void MaxLevelStaysOneAheadOfTheLevelAndIsSaved(){
-		using(Play p = Menu("maxLevel=5")){
+		using(Play p = Play.AtMenu("maxLevel=5")){
 			p.Do("tap play_normal", "tap wep_level_next", "tap wep_level_next", "tap wep_play_but", "wait 300", "key U", "wait 250");
 			Assert.Equal(2, initScript.currentLevel);
 			Assert.Contains("maxLevel=5", p.Saved);
 		}
-		using(Play p = Menu("currentLevel=21\nmaxLevel=22")){
+		using(Play p = Play.AtMenu("currentLevel=21\nmaxLevel=22")){
 			p.Do(play);
 			p.Do("key U", "wait 250");
 			Assert.Contains("maxLevel=23", p.Saved);
@@ -49,7 +43,7 @@ public class ProgressTests {
 
 	[Fact]
 	public void RandomMissionsReachTheLastMissionOfThePool(){
-		using(Play p = Menu("currentLevel=21\nmaxLevel=22")){
+		using(Play p = Play.AtMenu("currentLevel=21\nmaxLevel=22")){
 			p.Do(play);
 			string spots = "";
 			for(int i = 0; i < 6; i++){
@@ -86,7 +80,7 @@ public class ProgressTests {
 
 	[Fact]
 	public void PauseResumesAndQuitOrBackKeyReturnToTheMenu(){
-		using(Play p = Menu("maxLevel=2")){
+		using(Play p = Play.AtMenu("maxLevel=2")){
 			p.Do(play);
 			p.Do("tap pause_button");
 			Assert.Contains("paused: PAUSED", p.Show());
@@ -103,7 +97,7 @@ public class ProgressTests {
 
 	[Fact]
 	public void RateBoxAfterLevelThreeOpensTheStoreForFourStars(){
-		using(Play p = Menu("maxLevel=4\nshow rate box=1")){
+		using(Play p = Play.AtMenu("maxLevel=4\nshow rate box=1")){
 			p.Do(level2);
 			Assert.Contains("rate_us: RATE US", p.Show());
 			p.Do("tap 5star_base", "tap 4star_base");
@@ -119,7 +113,7 @@ public class ProgressTests {
 
 	[Fact]
 	public void RateBoxIsNotShownAgainOnceRated(){
-		using(Play p = Menu("maxLevel=4\nshow rate box=1")){
+		using(Play p = Play.AtMenu("maxLevel=4\nshow rate box=1")){
 			p.Do(level2);
 			p.Do("tap rate_close", "key Escape", "wait 1");
 			p.Do(level2);
@@ -139,7 +133,7 @@ public class ProgressTests {
 	[Fact]
 	public void CompleteScreenUpgradesSharesAndTakesAScreenshot(){
 		foreach(string f in Directory.GetFiles(".", "screen_shoot_*.jpg"))File.Delete(f);
-		using(Play p = Menu("maxLevel=2")){
+		using(Play p = Play.AtMenu("maxLevel=2")){
 			p.Do(play);
 			p.Do("key U", "wait 250", "tap screenshot");
 			string[] files = Directory.GetFiles(".", "screen_shoot_*.jpg");
@@ -162,7 +156,7 @@ public class ProgressTests {
 
 	[Fact]
 	public void ProgressPurchasesAndSettingsSurviveARestart(){
-		using(Play p = Menu("gem=100\nmaxLevel=2\njoystickMode=1\ninvertY=1")){
+		using(Play p = Play.AtMenu("gem=100\nmaxLevel=2\njoystickMode=1")){
 			p.Do("tap play_simple", "tap wep_super_sniper", "tap wep_play_but", "wait 300", "key U", "wait 250");
 			p.Do("tap upgradeButton", "tap modes", "wait 1", "tap settings", "tap control", "tap calibrate_button");
 			p.Do("tilt 0.3 0.2 -0.9", "tap calibrate_main", "wait 60", "tap invert_button", "tap prevScreen", "tap play_normal", "tap wep_play_but", "wait 1");
