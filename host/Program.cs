@@ -18,7 +18,6 @@ public static class Program {
 					}else if(t.TypeInitializer != null)((delegate*<void>)t.TypeInitializer.MethodHandle.GetFunctionPointer())();
 				}
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-		Engine.Reset();
 		Engine.sceneBuilder = Scenes.Build;
 		Engine.LoadScene(0);
 	}

@@ -127,26 +127,6 @@ namespace UnityEngine {
 						}
 			return s.ToString();
 		}
-
-		public static void Reset() {
-			foreach (var g in objects) {
-				g.dead = true;
-				foreach (var c in g.comps) c.dead = true;
-			}
-			objects.Clear();
-			doomed.Clear();
-			next = -1;
-			shot = null;
-			quit = building = false;
-			acc = 0;
-			Physics.Clear();
-			Input.Clear();
-			Time.timeScale = 1;
-			Time.fixedDeltaTime = 0.02f;
-			Time.time = Time.deltaTime = 0;
-			Terrain.activeTerrain = null;
-			Application.loadedLevel = 0;
-		}
 	}
 
 	public static class Time {
@@ -176,12 +156,6 @@ namespace UnityEngine {
 			was = mouseHeld;
 			keys = queued;
 			queued = new HashSet<KeyCode>();
-		}
-		internal static void Clear() {
-			mouseHeld = was = down = up = false;
-			mousePosition = acceleration = default;
-			keys.Clear();
-			queued.Clear();
 		}
 		public static bool GetKeyDown(KeyCode k) => keys.Contains(k);
 		public static bool GetKeyUp(KeyCode k) => keys.Contains(k);
