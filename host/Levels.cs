@@ -91,7 +91,7 @@ public static partial class Scenes {
 		s.reinforcements[0].SetActive(false);
 		human(c.gameObject, 0, 100, 100, null, wp(c, 96, 110));
 		human(c.gameObject, 0, 94, 104, wp(c, 94, 104, 90, 100), wp(c, 92, 112));
-		human(c.gameObject, 1, 125, 92).spawnerActivated = s;
+		human(c.gameObject, 1, 115, 96).spawnerActivated = s;
 
 		missionScript[] pool = main.missions = new[]{a, b, c};
 		main.levelTutorial = new[]{t};

@@ -225,6 +225,19 @@ public class GameTests {
 			Assert.True(enemy.alert);
 			Assert.Contains(enemy.hidePoint, w => (w.transform.position - enemy.transform.position).magnitude < 1);
 		}
+		using(Play p = new Play(L2)){
+			// A handgun hit on the spawner mission's hostage calls in the reinforcement, the mission's last enemy.
+			p.Do(Enter);
+			p.Do("tap skip_button", "tap airstrike_button", "wait 240", "tap skip_button", "tap skip_button", "wait 100");
+			Assert.Equal(3, Count(p.Show(), "[blip 6x6]"));
+			p.Do("tap swap_weapon", "drag 300 -8", "wait 13", "tap fire_button", "wait 60");
+			Assert.Equal(4, Count(p.Show(), "[blip 6x6]"));
+			humanScript[] enemies = M.activeMission.GetComponentsInChildren<humanScript>().Where(h => h.AI == 0).ToArray();
+			foreach(humanScript h in enemies.Skip(1))h.doDamage("airstrike", h.transform.position, null);
+			Assert.Equal(2, M.state);
+			enemies[0].doDamage("airstrike", enemies[0].transform.position, null);
+			Assert.Equal(3, M.state);
+		}
 	}
 
 	[Fact]
