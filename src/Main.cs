@@ -285,7 +285,7 @@ public class Main:MonoBehaviour{
 						unlockAchievement("ACHIEVEMENT_ID_PLACEHOLDER_2");
 						break;
 					// getMissions has no case above 20, so levels 25 and 50 are reached only after
-					// the game has switched to the random missions pool.
+					// the game has switched to the random missions pool, which unlocks them below.
 					case 25:
 						unlockAchievement("ACHIEVEMENT_ID_PLACEHOLDER_3");
 						break;
@@ -316,6 +316,8 @@ public class Main:MonoBehaviour{
 					if(distance>3){
 						currentMission=spotindex;
 						if(leveling){
+							if(initScript.currentLevel==25)unlockAchievement("ACHIEVEMENT_ID_PLACEHOLDER_3");
+							if(initScript.currentLevel==50)unlockAchievement("ACHIEVEMENT_ID_PLACEHOLDER_4");
 							initScript.currentLevel++;
 							initScript.maxLevel=Mathf.Max(initScript.maxLevel,initScript.currentLevel+1);
 							leveling=false;
@@ -328,7 +330,7 @@ public class Main:MonoBehaviour{
 				// and shows the completed screen.
 				if(missionTimer>=90){//more than 1 minute 30 second
 					initScript.currentLevel++;
-					initScript.maxLevel=Mathf.Max(initScript.maxLevel,initScript.currentLevel);
+					initScript.maxLevel=Mathf.Max(initScript.maxLevel,initScript.currentLevel+1);
 					activeCompleted=completeNormal;
 				}
 			}
@@ -998,7 +1000,7 @@ public class Main:MonoBehaviour{
 				totalShake.y+=aimSHiftHori;
 				
 				//compute total time
-				totalTime+=Time.fixedDeltaTime;
+				totalTime+=Time.deltaTime;
 				
 				missionTimer+=Time.deltaTime;
 				aimCam.transform.rotation=Quaternion.Euler(totalShake);

@@ -43,6 +43,7 @@ public class MainMenuScript : MonoBehaviour
 	
 	GameObject backTo;
 	GameObject prevScreen;
+	bool skipMenu;
 	
 	/// <summary>
 	/// Runs before any Start, so static flags set by other scenes (firstTime, forceShop,
@@ -56,6 +57,7 @@ public class MainMenuScript : MonoBehaviour
 		if(firstTime){
 			callFunction("wep_play_but");
 			firstTime = false;
+			skipMenu = true;
 		}
 		else{
 			// Later menu loads preselect the highest unlocked level; levelStart is kept in the
@@ -124,7 +126,7 @@ public class MainMenuScript : MonoBehaviour
 	/// on updateText.
 	/// </summary>
 	void Start() {
-		if(firstTime){
+		if(skipMenu){
 			AVAdMobManager.Instance.HideBanner();
 		}else{
 			AVAdMobManager.Instance.ShowBanner();

@@ -16,14 +16,13 @@ public class blinkingGui : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		// Advances by the fixed step, not the frame time, so the blink speed follows the physics
-		// rate; frames must not be empty.
+		// frames must not be empty.
 		if(timer>delay){
 			frameNum = (frameNum+1)%(frames.Length);
 			gui.texture = frames[frameNum];
 			timer=0;
 		}else{
-			timer+=Time.fixedDeltaTime;
+			timer+=Time.deltaTime;
 		}
 	}
 }

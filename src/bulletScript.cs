@@ -125,9 +125,7 @@ public class bulletScript : MonoBehaviour
 			ParticleSystem newP = (ParticleSystem)Instantiate(effect, transform.position, Quaternion.Inverse(transform.rotation));
 			if(hitType==HUMAN){
 				newP.startColor = Color.red;
-				// Subtracting Vector3.back moves the view point 4 units forward in world z, not
-				// along the bullet's path.
-				Main.instance.bulletCam.targetPos = transform.position - Vector3.back*4 + Vector3.up;
+				Main.instance.bulletCam.targetPos = transform.position - transform.forward*4 + Vector3.up;
 			}else{
 				Main.instance.bulletCam.targetPos = transform.position - transform.forward*3 + Vector3.up;
 			}

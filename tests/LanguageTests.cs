@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 public class LanguageTests {
@@ -8,6 +9,8 @@ public class LanguageTests {
 			p.Do("tap next", "wait 300");
 			Assert.Contains("radar_hint: TAP THE RADAR TO SPOT THE ENEMIES", p.Show());
 			Assert.Equal(0, initScript.currentLevel);
+			// only the language screen shows the banner; the skipped menu keeps it hidden
+			Assert.Single(Regex.Matches(p.Printed, "banner shown"));
 			p.Restart();
 			Assert.Contains("play_normal: PLAY", p.Do("tap next", "show"));
 		}
