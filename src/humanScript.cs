@@ -257,15 +257,12 @@ public class humanScript : MonoBehaviour {
 				
 				float meter = (contactPoint - Main.instance.aimCam.transform.position).magnitude * Main.MeterMulti;
 				
-				bool headShot = false;
-				if(state == 1){
-					headShot = true;
-				}
+				bool moving = state == 1;
 
 				// killed
 				if(AI == 0){
 					Main.instance.activeMission.enemyNum--;
-					Main.instance.addScore(1, meter, headShot, bodyPart);
+					Main.instance.addScore(1, meter, moving, bodyPart);
 					
 					// any hostage alive
 					
@@ -277,10 +274,10 @@ public class humanScript : MonoBehaviour {
 					}
 				}else if(AI == 1){
 					Main.instance.activeMission.hostageNum--;
-					Main.instance.addScore(-1, meter,headShot, languangePack._active.hostageKilled);
+					Main.instance.addScore(-1, meter, moving, languangePack._active.hostageKilled);
 				}else{
 					Main.instance.activeMission.civilianNum--;
-					Main.instance.addScore(-1, meter, headShot, languangePack._active.civilianKilled);
+					Main.instance.addScore(-1, meter, moving, languangePack._active.civilianKilled);
 				}
 				
 
@@ -311,7 +308,7 @@ public class humanScript : MonoBehaviour {
 						}
 
 						
-						newlimb.transform.parent = transform.gameObject.transform.parent;
+						newlimb.transform.parent = transform.parent;
 						addGun(newlimb.transform);
 						
 						Destroy(gameObject);
@@ -354,7 +351,7 @@ public class humanScript : MonoBehaviour {
 		//reset waypoints
 		if(alert!= doAlert){
 			
-			walkStep = 2147483647;
+			walkStep = int.MaxValue;
 			waitTimer = 50;
 			updateWalkState(0);
 
@@ -446,7 +443,7 @@ public class humanScript : MonoBehaviour {
 								
 								setCrouch(Random.value>0.5f);
 								if(hidePoint.Length==1){
-									waitTimer = 2147483647; // max int 
+									waitTimer = int.MaxValue;
 								}else{
 									waitTimer = hidePos.waitTick;
 									wayPointCount = (wayPointCount+1)%hidePoint.Length;
@@ -469,7 +466,7 @@ public class humanScript : MonoBehaviour {
 							
 						}else{
 							
-							Vector3 newPosition = Vector3.Lerp( startPoint, endPoint,(float)walkStep/maxWalkStep);    
+							Vector3 newPosition = Vector3.Lerp( startPoint, endPoint,walkStep/maxWalkStep);    
 							//fix to the ground
 							newPosition.y = Terrain.activeTerrain.SampleHeight(newPosition);
 
@@ -561,7 +558,7 @@ public class humanScript : MonoBehaviour {
 						}else{
 							//moving
 
-							Vector3 newPosition = Vector3.Lerp( startPoint, endPoint,(float)walkStep/maxWalkStep);    
+							Vector3 newPosition = Vector3.Lerp( startPoint, endPoint,walkStep/maxWalkStep);    
 							//fix to the ground
 							newPosition.y = Terrain.activeTerrain.SampleHeight(newPosition);
 
