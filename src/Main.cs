@@ -1,6 +1,4 @@
 using UnityEngine;
-using System;
-using System.Security.Cryptography;
 /// <summary>
 /// Scene controller. The static instance is set in Awake, so other scripts can reach it from their
 /// own Start or Update. The whole flow is driven by state: 0 flies the camera toward the next
@@ -110,7 +108,7 @@ public class Main:MonoBehaviour{
 		updateInventory();
 		hideTutorials();
 		Application.targetFrameRate=60;
-		cutSceneInterface.gameObject.SetActive(true);
+		cutSceneInterface.SetActive(true);
 		gameInterface.SetActive(false);
 		rateBox.gameObject.SetActive(false);
 		// This runs while activeWeapon is still null, so it must stay a retry call (false). The
@@ -144,24 +142,24 @@ public class Main:MonoBehaviour{
 		inventory=new gunScript[totalWeapon];
 		int index=0;
 
-		inventory.SetValue(weapons[4],index);
-		clips.SetValue(weapons[4].clip,index);
+		inventory[index]=weapons[4];
+		clips[index]=weapons[4].clip;
 		index++;
 		if(gunScript.haveNormalAssault){
-			inventory.SetValue(weapons[2],index);
-			clips.SetValue(weapons[2].clip,index);
+			inventory[index]=weapons[2];
+			clips[index]=weapons[2].clip;
 			index++;
 		}
-		inventory.SetValue(weapons[0],index);
-		clips.SetValue(weapons[0].clip,index);index++;
+		inventory[index]=weapons[0];
+		clips[index]=weapons[0].clip;index++;
 		if(gunScript.haveSuperAssault){
-			inventory.SetValue(weapons[3],index);
-			clips.SetValue(weapons[3].clip,index);
+			inventory[index]=weapons[3];
+			clips[index]=weapons[3].clip;
 			index++;
 		}
 		if(gunScript.haveSuperSniper){
-			inventory.SetValue(weapons[1],index);
-			clips.SetValue(weapons[1].clip,index);
+			inventory[index]=weapons[1];
+			clips[index]=weapons[1].clip;
 			index++;
 		}
 		
@@ -310,8 +308,8 @@ public class Main:MonoBehaviour{
 				while(selectMission){
 					// The loop needs at least one pool spot more than 3 units from the current
 					// sniper spot, or it never ends.
-					int spotindex=UnityEngine.Random.Range(0,missions.Length);
-					missionScript pool=(missionScript)missions[spotindex];
+					int spotindex=Random.Range(0,missions.Length);
+					missionScript pool=missions[spotindex];
 					float distance=(activeMission.sniperPosition.transform.position-pool.sniperPosition.transform.position).magnitude;
 					if(distance>3){
 						currentMission=spotindex;
@@ -345,7 +343,7 @@ public class Main:MonoBehaviour{
 			//retry
 			if(nextMission==null){
 				if(activeLevel==null){
-					nextMission=missions[UnityEngine.Random.Range(0,missions.Length)];
+					nextMission=missions[Random.Range(0,missions.Length)];
 				}else{
 					nextMission=activeLevel[currentMission];
 				}
@@ -390,8 +388,7 @@ public class Main:MonoBehaviour{
 		if(activeWeapon!=null)Destroy(activeWeapon.gameObject);
 		// The weapon is spawned 4 units below the holder. Update then lerps it up, which plays as
 		// a raise animation.
-		gunScript temp=(gunScript)Instantiate(inventory[gunSelected],gunHolder.transform.position-gunHolder.transform.up*4,gunHolder.transform.rotation);
-		activeWeapon=temp;
+		activeWeapon=(gunScript)Instantiate(inventory[gunSelected],gunHolder.transform.position-gunHolder.transform.up*4,gunHolder.transform.rotation);
 		isAuto=activeWeapon.isAuto;
 		fireRate=fireRateMax=activeWeapon.fireRate;
 		reloadTimerMax=activeWeapon.reloadTime;
@@ -411,7 +408,7 @@ public class Main:MonoBehaviour{
 		}else{
 			updateAmmoText();
 		}
-		temp.transform.parent=aimCam.transform;
+		activeWeapon.transform.parent=aimCam.transform;
 	}
 	private void reloadingHandler(){
 		// A reload cannot restart while one is running, and a full clip is not reloaded.
@@ -563,9 +560,7 @@ public class Main:MonoBehaviour{
 			isFire=true;
 			break;
 		case "airstrike_button":
-			if(haveAirStrike){
-				
-			}else{
+			if(!haveAirStrike){
 				// If no airstrike is left but an ad is available, the strike is granted and used
 				// in the same press.
 				if(AVAndroidInterface.AdColony.adAvailable()){
@@ -684,7 +679,7 @@ public class Main:MonoBehaviour{
 			}
 			break;
 		case "skip level":
-			instance.getNextMission(true);
+			getNextMission(true);
 			break;
 		case "quit_game":
 			initScript.saveData();
@@ -695,7 +690,7 @@ public class Main:MonoBehaviour{
 			// resumes the same way.
 			if(initScript.currentLevel==3){
 				rateBox.init();
-				activeCompleted.upgradeScreen.gameObject.SetActive(false);
+				activeCompleted.upgradeScreen.SetActive(false);
 				activeCompleted.gameObject.SetActive(false);
 			}else{
 				state=0;
@@ -866,7 +861,7 @@ public class Main:MonoBehaviour{
 		aimCam.transform.position=activeMission.sniperPosition.transform.position;
 		gameInterface.SetActive(true);
 		cutSceneInterface.SetActive(false);
-		assaultAimer.gameObject.SetActive(!isSniper);
+		assaultAimer.SetActive(!isSniper);
 		// Aiming is stored as offsets around this base angle and is clamped in state 2.
 		centerAim=activeMission.sniperPosition.transform.rotation.eulerAngles;
 		aimSHiftHori=aimSHiftVert=moveSinZ=0;
@@ -895,7 +890,7 @@ public class Main:MonoBehaviour{
 		temp.init(bodyPart,humanObj);
 		temp.transform.parent=activeMission.transform;
 		// The bullet camera turns to look at the ragdoll only during a slow-motion shot.
-		if(canSlowmo)bulletCam.targetLook=((GameObject)temp.gameObject);
+		if(canSlowmo)bulletCam.targetLook=temp.gameObject;
 		return temp;
 	}
 	public static void unlockAchievement(string achievementID) {
@@ -1044,8 +1039,8 @@ public class Main:MonoBehaviour{
 							}else{
 								muzzle.transform.localScale=Vector3.one;
 							}
-							shakeX=(UnityEngine.Random.value-0.5f)*shakeXMax;
-							shakeY=(UnityEngine.Random.value-0.5f)*shakeYMax;
+							shakeX=(Random.value-0.5f)*shakeXMax;
+							shakeY=(Random.value-0.5f)*shakeYMax;
 							fireRate=fireRateMax;
 							// Semi-auto weapons need a new press for each shot.
 							isFire=isAuto;
