@@ -37,10 +37,9 @@ public class calibrationScript : MonoBehaviour {
 	}
 	
 	public void init () {
-		Vector3 pos, calibrateResult, calibrateResultGuide;
+		Vector3 pos, resultPos, resultGuidePos;
 		pos = calibratePanel.transform.position;
 		zeroPoint.x = pos.x;
-		pos = calibratePanel.transform.position;
 		zeroPoint.y = pos.y;
 		
 		// The usable tilt range is the shorter distance from the calibrated zero to either end of
@@ -59,16 +58,16 @@ public class calibrationScript : MonoBehaviour {
 		gameObject.SetActive(true);
 		
 		pos = calibrateGuide.transform.position;
-		calibrateResult = this.calibrateResult.transform.position;
-		calibrateResultGuide = this.calibrateResultGuide.transform.position;
+		resultPos = calibrateResult.transform.position;
+		resultGuidePos = calibrateResultGuide.transform.position;
 		
 		// The result markers are placed where the stored zero point sits on the panel, using the
 		// same scale as the live guide.
-		pos.x = calibrateResult.x = calibrateResultGuide.x = zeroPoint.x + joystickScript.zeroPoint.x*dx;
-		pos.y = calibrateResult.y = calibrateResultGuide.y = zeroPoint.y + joystickScript.zeroPoint.y*dy;
+		pos.x = resultPos.x = resultGuidePos.x = zeroPoint.x + joystickScript.zeroPoint.x*dx;
+		pos.y = resultPos.y = resultGuidePos.y = zeroPoint.y + joystickScript.zeroPoint.y*dy;
 		calibrateGuide.transform.position = pos;
-		this.calibrateResult.transform.position = calibrateResult;
-		this.calibrateResultGuide.transform.position = calibrateResultGuide;
+		calibrateResult.transform.position = resultPos;
+		calibrateResultGuide.transform.position = resultGuidePos;
 		
 		confirmButton.SetActive(false);
 		recalibrateButton.SetActive(true);

@@ -9,21 +9,21 @@ public class gameCompletedNormal : gameCompleteScript {
 	}
 	
 	public override void init () {
-		string temp = string.Empty;
+		string timeText = string.Empty;
 		// Formats the mission time as mm:ss, e.g. 125 seconds gives 02:05.
-		int timer = (int) Main.instance.missionTimer;
-		int minsec = timer/60;
-		timer %= 60;
-		if (minsec < 10) {
-			temp = "0" + minsec + ":";
+		int seconds = (int) Main.instance.missionTimer;
+		int minutes = seconds/60;
+		seconds %= 60;
+		if (minutes < 10) {
+			timeText = "0" + minutes + ":";
 		} else {
-			temp = minsec + ":";
+			timeText = minutes + ":";
 		}
 		
-		if (timer < 10) {
-			temp = temp + "0" + timer;
+		if (seconds < 10) {
+			timeText = timeText + "0" + seconds;
 		} else {
-			temp += timer;	
+			timeText += seconds;	
 		}
 		
 		if (advert != null) {
@@ -37,7 +37,7 @@ public class gameCompletedNormal : gameCompleteScript {
 		}
 		
 		resultText.text = string.Empty + Main.instance.headShot + "\n" + Main.instance.bodyShot + "\n" + 
-				Main.instance.armShot + "\n" + Main.instance.legShot + "\n" + temp + "\n" +
+				Main.instance.armShot + "\n" + Main.instance.legShot + "\n" + timeText + "\n" +
 				percent + "%\n" + ((int) initScript.bestRecord) + " m";
 		
 		base.init();

@@ -36,18 +36,18 @@ public class guiButtonScript : MonoBehaviour {
 		switch (Application.platform) {
 			case RuntimePlatform.Android:
 			case RuntimePlatform.IPhonePlayer:
-				int zero = Input.touchCount;
+				int touchIndex = Input.touchCount;
 				bool delayed = false;
 				
 				// Touches are scanned from last to first, and the loop stops at the first one over
 				// this button.
-				if (zero > 0) {
-					while (zero > 0) {
-						zero --;
-						Touch touch = Input.GetTouch(zero);
+				if (touchIndex > 0) {
+					while (touchIndex > 0) {
+						touchIndex --;
+						Touch touch = Input.GetTouch(touchIndex);
 						
 						if (gui.HitTest(touch.position)) {
-							zero = 0;
+							touchIndex = 0;
 							switch (touch.phase) {
 								case TouchPhase.Began:
 								case TouchPhase.Moved: 									
@@ -62,7 +62,7 @@ public class guiButtonScript : MonoBehaviour {
 									
 									delay = tapDelay;
 									
-									zero = 0;
+									touchIndex = 0;
 									break;
 									
 								case TouchPhase.Canceled:

@@ -7,11 +7,8 @@ public class gunScript : MonoBehaviour {
 	public const int IRON_SIGHT = 0, HOLOGRAPHIC = 1, GUN_SIGHT = 2;
 	public static bool haveSuperSniper = true, haveSuperAssault = true, haveNormalAssault;
 	
+	// One field of view per zoom step; reloadTime and fireRate count frames.
 	public float[] zoomMode;
-	/// <summary>
-	/// reloadTime and fireRate look like frame counts, while zoomMode holds one entry per zoom
-	/// step.
-	/// </summary>
 	public int clip = 30;
 	public int reloadTime = 90;
 	public int fireRate = 3;

@@ -76,7 +76,7 @@ public class initScript : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		nextBut.transform.localScale = normalScale;
-		colorDefault = nextBut.guiTexture.color;
+		colorDefault = nextBut.color;
 		
 		loadData();
 
@@ -311,7 +311,7 @@ public class initScript : MonoBehaviour {
 			
 			int maxTouch = Input.touchCount;
 			nextBut.transform.localScale = normalScale;
-			nextBut.guiTexture.color = colorDefault;
+			nextBut.color = colorDefault;
 			
 			if(maxTouch > 0){
 				while(maxTouch>0){
@@ -320,7 +320,7 @@ public class initScript : MonoBehaviour {
 					
 					if(nextBut.HitTest(touch.position)){
 						nextBut.transform.localScale = overScale;
-						nextBut.guiTexture.color = colorSelect;
+						nextBut.color = colorSelect;
 						switch(touch.phase){
 							case TouchPhase.Ended:
 								Application.LoadLevel(1);
